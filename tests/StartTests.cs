@@ -8,7 +8,7 @@ namespace LeapMotionTest.Tests
         [Fact]
         public void MainWindowReportsTheDeviceFromInitToExit()
         {
-            Form1 form = MainWindow.Open(System.AppDomain.CurrentDomain.BaseDirectory + "../../../../stubs/Leap/sample.frames");
+            Form1 form = MainWindow.Open(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Leap/sample.frames"));
             string closing = null;
             form.FormClosed += (s, e) => closing = form.textBoxStatus.Text;
 
