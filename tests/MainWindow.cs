@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -11,8 +11,13 @@ namespace LeapMotionTest.Tests
     /// </summary>
     static class MainWindow
     {
-        public static Form1 Open(string frames)
+        /// <summary>
+        /// Opens the window with the pointer out of its way; without a frames file there is no
+        /// device.
+        /// </summary>
+        public static Form1 Open(string frames = null)
         {
+            MouseCursor.MoveCursor(0, 0);
             Environment.SetEnvironmentVariable("LEAP_FRAMES", frames);
             Form1 form = new Form1();
             form.Show();
@@ -31,6 +36,16 @@ namespace LeapMotionTest.Tests
                 Thread.Sleep(10);
             }
             return done();
+        }
+
+        /// <summary>
+        /// Moves the pointer to the control's centre, shifted right by dx pixels.
+        /// </summary>
+        public static void PointAt(Control control, int dx = 0)
+        {
+            Point centre = control.PointToScreen(new Point(control.Width / 2 + dx, control.Height / 2));
+            MouseCursor.MoveCursor(centre.X, centre.Y);
+            Pump(() => false, 0.2);
         }
     }
 }
