@@ -426,9 +426,9 @@ namespace LeapMotionTest
                                     // Progress counts full turns, so the change since the previous
                                     // frame times 360 gives degrees: 1.25 to 1.5 gives 90.
                                     sweptAngle = (circle.Progress - previousCircle.Progress) * 360;
+                                    GestureCircleEventCount++;
                                 }
 
-                                GestureCircleEventCount++;
                                 // Logs only the 15th update since the last circle start, not every
                                 // frame.
                                 if (GestureCircleEventCount == 15)

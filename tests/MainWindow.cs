@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -22,6 +23,35 @@ namespace LeapMotionTest.Tests
             Form1 form = new Form1();
             form.Show();
             return form;
+        }
+
+        /// <summary>
+        /// Opens the window on the frames and pumps until the last one has been handled.
+        /// </summary>
+        public static Form1 Replay(Frames frames, bool thumbAndIndex = false)
+        {
+            string path = frames.Save();
+            Form1 form = Open(path);
+            form.radioButtonThumbAndIndex.Checked = thumbAndIndex;
+            Pump(() => form.textBoxStatus.Text.Contains("Disconnected"), 20);
+            File.Delete(path);
+            return form;
+        }
+
+        static readonly Lazy<Rectangle> sketchArea = new Lazy<Rectangle>(() =>
+        {
+            using (Form1 form = Open())
+            {
+                return form.panelSketch.RectangleToScreen(form.panelSketch.ClientRectangle);
+            }
+        });
+
+        /// <summary>
+        /// The sketch area on the screen, the same for every main window.
+        /// </summary>
+        public static Rectangle SketchArea
+        {
+            get { return sketchArea.Value; }
         }
 
         /// <summary>
