@@ -17,17 +17,13 @@ namespace Leap
         /// </summary>
         internal Frame() : this(0, new Gesture.GestureType[0])
         {
-            IsValid = false;
         }
 
         internal Frame(long timestamp, ICollection<Gesture.GestureType> enabledGestures)
         {
-            IsValid = true;
             Timestamp = timestamp;
             this.enabledGestures = enabledGestures;
         }
-
-        public bool IsValid { get; private set; }
 
         /// <summary>
         /// Microseconds.

@@ -44,7 +44,7 @@ namespace Leap
                 return hit;
             }
             float u = Clamp(hit.x), v = Clamp(hit.y);
-            return normalize ? new Vector(u, v, 0) : bottomLeft + horizontal * u + vertical * v;
+            return normalize ? new Vector(u, v, 0) : bottomLeft.Plus(horizontal.Times(u)).Plus(vertical.Times(v));
         }
 
         /// <summary>
@@ -55,12 +55,12 @@ namespace Leap
         {
             Vector normal = horizontal.Cross(vertical);
             float along = pointable.Direction.Dot(normal);
-            float t = (bottomLeft - pointable.TipPosition).Dot(normal) / along;
+            float t = bottomLeft.Minus(pointable.TipPosition).Dot(normal) / along;
             if (along == 0 || !(t >= 0))
             {
                 return new Vector(float.NaN, float.NaN, float.NaN);
             }
-            Vector onPlane = pointable.TipPosition + pointable.Direction * t - bottomLeft;
+            Vector onPlane = pointable.TipPosition.Plus(pointable.Direction.Times(t)).Minus(bottomLeft);
             return new Vector(onPlane.Dot(horizontal) / horizontal.Dot(horizontal), onPlane.Dot(vertical) / vertical.Dot(vertical), 0);
         }
 

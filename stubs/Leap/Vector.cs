@@ -40,19 +40,19 @@ namespace Leap
             return new Vector(y * other.z - z * other.y, z * other.x - x * other.z, x * other.y - y * other.x);
         }
 
-        public static Vector operator +(Vector a, Vector b)
+        internal Vector Plus(Vector other)
         {
-            return new Vector(a.x + b.x, a.y + b.y, a.z + b.z);
+            return new Vector(x + other.x, y + other.y, z + other.z);
         }
 
-        public static Vector operator -(Vector a, Vector b)
+        internal Vector Minus(Vector other)
         {
-            return new Vector(a.x - b.x, a.y - b.y, a.z - b.z);
+            return new Vector(x - other.x, y - other.y, z - other.z);
         }
 
-        public static Vector operator *(Vector a, float scale)
+        internal Vector Times(float scale)
         {
-            return new Vector(a.x * scale, a.y * scale, a.z * scale);
+            return new Vector(x * scale, y * scale, z * scale);
         }
 
         public override string ToString()
