@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -12,6 +13,10 @@ namespace LeapMotionTest
         [DllImport("User32.dll", EntryPoint = "LoadCursorFromFile")]
         static extern IntPtr LoadCursorFromFile(string str);
 
+        // A Cursor made from a handle does not own it, so each file's cursor is loaded once and
+        // reused.
+        static readonly Dictionary<string, Cursor> cursors = new Dictionary<string, Cursor>();
+
         /// <summary>
         /// A relative filename is resolved against the working directory. Throws
         /// ApplicationException when the cursor cannot be loaded, which aborts the caller's
@@ -19,9 +24,12 @@ namespace LeapMotionTest
         /// </summary>
         public static Cursor Create  (string filename)
         {
+            Cursor cursor;
+            if (cursors.TryGetValue(filename, out cursor))
+                return cursor;
             IntPtr hCurs = AdvancedCursors.LoadCursorFromFile(filename);
             if (!IntPtr.Zero.Equals(hCurs))
-                return new Cursor(hCurs);
+                return cursors[filename] = new Cursor(hCurs);
             throw new ApplicationException(
                "Could not create cursor from file " + filename); 
         }
