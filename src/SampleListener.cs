@@ -116,12 +116,13 @@ namespace LeapMotionTest
 
         public override void OnFrame(Controller controller)
         {
+            Frame frame = null;
             try
             {
                 if (!controller.IsConnected) return;
 
                 // Get the most recent frame
-                Frame frame = controller.Frame();
+                frame = controller.Frame();
 
                 // Leap frame timestamps are in microseconds, and the gesture timing constants
                 // below use the same unit.
@@ -422,10 +423,12 @@ namespace LeapMotionTest
                                 else
                                 {
                                     // Calculate angle swept since last frame
-                                    CircleGesture previousCircle = new CircleGesture(controller.Frame(1).Gesture(circle.Id));
+                                    Frame previousFrame = controller.Frame(1);
+                                    CircleGesture previousCircle = new CircleGesture(previousFrame.Gesture(circle.Id));
                                     // Progress counts full turns, so the change since the previous
                                     // frame times 360 gives degrees: 1.25 to 1.5 gives 90.
                                     sweptAngle = (circle.Progress - previousCircle.Progress) * 360;
+                                    previousFrame.Dispose();
                                     GestureCircleEventCount++;
                                 }
 
@@ -473,14 +476,17 @@ namespace LeapMotionTest
                         }
                     }
                 }
-
-                frame.Dispose();
             }
             catch (Exception error)
             {
                 // Any exception ends this frame's processing and is only reported as a status
                 // line; the listener keeps receiving frames.
                 SafeWriteLine(error.Message + Environment.NewLine);
+            }
+            finally
+            {
+                // The frame is released on every way out, an early return or an exception included.
+                if (frame != null) frame.Dispose();
             }
         }
     }
