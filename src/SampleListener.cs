@@ -132,8 +132,10 @@ namespace LeapMotionTest
                 float xx = 0, yy = 0;
                 int x = 0, y = 0;
                 
+                // At most one frame is processed every 5 ms.
                 if (timeChange > 5000)
                 {
+                    previousTime = currentTime;
                     if (frame.Hands.Count == 0)
                     {
                         // With no hands, only the first empty frame sets the flag and returns
@@ -178,7 +180,7 @@ namespace LeapMotionTest
                                             yy = screen.Intersect(fg, true).y;
                                             // Intersect yields NaN when there is no usable
                                             // intersection; such frames are dropped.
-                                            if (xx.ToString() != "NaN")
+                                            if (!float.IsNaN(xx) && !float.IsNaN(yy))
                                             {
                                                 // Normalized coordinates start at the bottom-left
                                                 // and screen pixels at the top-left, so y is
@@ -403,8 +405,8 @@ namespace LeapMotionTest
                                 // Calculate clock direction using the angle between circle normal and pointable
                                 string clockwiseness;
                                 // When circling clockwise, the finger points along the circle
-                                // normal, within 45 degrees.
-                                if (circle.Pointable.Direction.AngleTo(circle.Normal) <= Math.PI / 4)
+                                // normal, within 90 degrees.
+                                if (circle.Pointable.Direction.AngleTo(circle.Normal) <= Math.PI / 2)
                                 {
                                     clockwiseness = "clockwise";
                                 }
