@@ -186,8 +186,8 @@ namespace LeapMotionTest
                                                 // and screen pixels at the top-left, so y is
                                                 // flipped. On 1920x1080, (0.5, 0.25) gives x 960 and
                                                 // y 1080 - 270 = 810.
-                                                x = (int)((float)xx * screen.WidthPixels);
-                                                y = (int)(screen.HeightPixels - (float)yy * screen.HeightPixels);
+                                                x = (int)(xx * screen.WidthPixels);
+                                                y = (int)(screen.HeightPixels - yy * screen.HeightPixels);
                                                 MouseCursor.MoveCursor(x, y);
                                                 if (InSketchingArea(x, y))
                                                 {
@@ -195,11 +195,11 @@ namespace LeapMotionTest
                                                     // has been recorded, otherwise -1.
                                                     if (drawingGestures.Count == 1)
                                                     {
-                                                        drawingPoints.Add(new LMPoint(x - sketchAreaTopLeftX, y - sketchAreaTopLeftY, (long)frame.Timestamp, 1));
+                                                        drawingPoints.Add(new LMPoint(x - sketchAreaTopLeftX, y - sketchAreaTopLeftY, frame.Timestamp, 1));
                                                     }
                                                     else
                                                     {
-                                                        drawingPoints.Add(new LMPoint(x - sketchAreaTopLeftX, y - sketchAreaTopLeftY, (long)frame.Timestamp, -1));
+                                                        drawingPoints.Add(new LMPoint(x - sketchAreaTopLeftX, y - sketchAreaTopLeftY, frame.Timestamp, -1));
                                                     }
 
                                                     refreshPoints(drawingPoints, drawingGestures);
@@ -285,7 +285,7 @@ namespace LeapMotionTest
                                                             // qualify.
                                                             if (flagFocus && count > 50 && (time0 - time2 > timediff))
                                                             {
-                                                                LMPoint point = new LMPoint(currX, currY, (long)frame.Timestamp, 1);
+                                                                LMPoint point = new LMPoint(currX, currY, frame.Timestamp, 1);
                                                                 drawingGestures.Add(point);
                                                                 SafeWriteLine("FOCUS EVENT: " + point.ToString());
                                                             }
@@ -464,7 +464,7 @@ namespace LeapMotionTest
                                 int cx1 = x - sketchAreaTopLeftX;
                                 int cy1 = y - sketchAreaTopLeftY;
 
-                                LMPoint point1 = new LMPoint(cx1, cy1, (long)frame.Timestamp, 2);
+                                LMPoint point1 = new LMPoint(cx1, cy1, frame.Timestamp, 2);
                                 // A tap also changes how later sketch points are tagged, and it
                                 // blocks focus events for 0.5 s after it and within 50 px of it.
                                 drawingGestures.Add(point1);
