@@ -256,7 +256,7 @@ namespace LeapMotionTest
                                                         if (!flag)
                                                         {
                                                             // timediff is 10 * 150000 µs = 1.5 s.
-                                                            long time1 = 0, time2 = 0, timediff = 10 * 150000;
+                                                            long time2 = 0, timediff = 10 * 150000;
                                                             long time0 = drawingPoints[drawingPoints.Count - 2].timeInMicroSeconds;
                                                             int count = 0;
                                                             // Walks back at most 1000 points and never reaches
@@ -452,7 +452,6 @@ namespace LeapMotionTest
                                 }
                                 break;
                             case Gesture.GestureType.TYPEKEYTAP:
-                                KeyTapGesture keytap = new KeyTapGesture(gesture);                            
                                 break;
                             case Gesture.GestureType.TYPESCREENTAP:
                                 ScreenTapGesture screentap = new ScreenTapGesture(gesture);

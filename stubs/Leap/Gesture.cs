@@ -82,9 +82,4 @@ namespace Leap
     {
         public SwipeGesture(Gesture gesture) : base(gesture) { }
     }
-
-    public class KeyTapGesture : Gesture
-    {
-        public KeyTapGesture(Gesture gesture) : base(gesture) { }
-    }
 }
