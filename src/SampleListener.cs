@@ -129,7 +129,7 @@ namespace LeapMotionTest
                 currentTime = frame.Timestamp;
                 timeChange = currentTime - previousTime;
 
-                float xx = 0, yy = 0;
+                float normalizedX = 0, normalizedY = 0;
                 int x = 0, y = 0;
                 
                 // At most one frame is processed every 5 ms.
@@ -176,18 +176,18 @@ namespace LeapMotionTest
                                         int speed = (int)fg.TipVelocity.Magnitude;
                                         if (speed > 2)
                                         {
-                                            xx = screen.Intersect(fg, true).x;
-                                            yy = screen.Intersect(fg, true).y;
+                                            normalizedX = screen.Intersect(fg, true).x;
+                                            normalizedY = screen.Intersect(fg, true).y;
                                             // Intersect yields NaN when there is no usable
                                             // intersection; such frames are dropped.
-                                            if (!float.IsNaN(xx) && !float.IsNaN(yy))
+                                            if (!float.IsNaN(normalizedX) && !float.IsNaN(normalizedY))
                                             {
                                                 // Normalized coordinates start at the bottom-left
                                                 // and screen pixels at the top-left, so y is
                                                 // flipped. On 1920x1080, (0.5, 0.25) gives x 960 and
                                                 // y 1080 - 270 = 810.
-                                                x = (int)(xx * screen.WidthPixels);
-                                                y = (int)(screen.HeightPixels - yy * screen.HeightPixels);
+                                                x = (int)(normalizedX * screen.WidthPixels);
+                                                y = (int)(screen.HeightPixels - normalizedY * screen.HeightPixels);
                                                 MouseCursor.MoveCursor(x, y);
                                                 if (InSketchingArea(x, y))
                                                 {
@@ -239,7 +239,7 @@ namespace LeapMotionTest
                                                     // starts at the second-to-last one.
                                                     if (drawingPoints.Count > 10)
                                                     {
-                                                        bool flag = false;
+                                                        bool nearLastGesture = false;
                                                         // No new focus within 10 * 50000 µs = 0.5 s of the
                                                         // last gesture, or within 50 px of it.
                                                         if (drawingGestures.Count > 0)
@@ -247,27 +247,27 @@ namespace LeapMotionTest
                                                             LMPoint lastGesture = drawingGestures[drawingGestures.Count - 1];
                                                             if (frame.Timestamp - lastGesture.timeInMicroSeconds < 10 * 50000)
                                                             {
-                                                                flag = true;
+                                                                nearLastGesture = true;
                                                             }
                                                             // Squared distances avoid a square root: the 50 px
                                                             // radius becomes a 2500 threshold.
-                                                            if (Math.Pow(lastGesture.x - currX, 2) + Math.Pow(lastGesture.y - currY, 2) < Math.Pow(distanceThreshold, 2)) { flag = true; }
+                                                            if (Math.Pow(lastGesture.x - currX, 2) + Math.Pow(lastGesture.y - currY, 2) < Math.Pow(distanceThreshold, 2)) { nearLastGesture = true; }
                                                         }
-                                                        if (!flag)
+                                                        if (!nearLastGesture)
                                                         {
                                                             // timediff is 10 * 150000 µs = 1.5 s.
-                                                            long time2 = 0, timediff = 10 * 150000;
-                                                            long time0 = drawingPoints[drawingPoints.Count - 2].timeInMicroSeconds;
+                                                            long pointTime = 0, timediff = 10 * 150000;
+                                                            long scanStartTime = drawingPoints[drawingPoints.Count - 2].timeInMicroSeconds;
                                                             int count = 0;
                                                             // Walks back at most 1000 points and never reaches
                                                             // index 0. It stops at the first point more than 1.5
-                                                            // s older than time0, and that point's distance is
+                                                            // s older than scanStartTime, and that point's distance is
                                                             // not checked.
                                                             for (int i = drawingPoints.Count - 2; i > 0 && i > drawingPoints.Count - history - 2; i--)
                                                             {
                                                                 LMPoint p = drawingPoints[i];
-                                                                time2 = p.timeInMicroSeconds;
-                                                                if (time0 - time2 > timediff) { break; }
+                                                                pointTime = p.timeInMicroSeconds;
+                                                                if (scanStartTime - pointTime > timediff) { break; }
                                                                 if (Math.Pow(p.x - currX, 2) + Math.Pow(p.y - currY, 2) < Math.Pow(distanceThreshold, 2))
                                                                 {
                                                                     count++;
@@ -283,7 +283,7 @@ namespace LeapMotionTest
                                                             // on the time limit, so the stay must span more than
                                                             // 1.5 s of history. Running out of points does not
                                                             // qualify.
-                                                            if (flagFocus && count > 50 && (time0 - time2 > timediff))
+                                                            if (flagFocus && count > 50 && (scanStartTime - pointTime > timediff))
                                                             {
                                                                 LMPoint point = new LMPoint(currX, currY, frame.Timestamp, 1);
                                                                 drawingGestures.Add(point);
@@ -310,28 +310,28 @@ namespace LeapMotionTest
                             // so a hand centre at x >= 0 is labelled right.
                             if (hd.SphereCenter.x >= 0)
                             {
-                                Vector vv = null;
+                                Vector tipPosition = null;
                                 if (hd.Fingers.Count > 0)
                                 {
-                                    vv = hd.Fingers.Frontmost.TipPosition;
+                                    tipPosition = hd.Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handright(true, hd.Fingers.Count, vv);
+                                    handright(true, hd.Fingers.Count, tipPosition);
                                     handleft(false, 0, null);
                                 }
                                 AllClearFlag = false;
                             }
                             else if (hd.SphereCenter.x < 0)
                             {
-                                Vector vv = null;
+                                Vector tipPosition = null;
                                 if (hd.Fingers.Count > 0)
                                 {
-                                    vv = hd.Fingers.Frontmost.TipPosition;
+                                    tipPosition = hd.Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handleft(true, hd.Fingers.Count, vv);
+                                    handleft(true, hd.Fingers.Count, tipPosition);
                                     handright(false, 0, null);
                                 }
                                 AllClearFlag = false;
@@ -344,45 +344,45 @@ namespace LeapMotionTest
                             // label.
                             if (frame.Hands[0].SphereCenter.x >= 0)     // right hand front
                             {
-                                Vector vv = null;
+                                Vector tipPosition = null;
                                 if (frame.Hands[0].Fingers.Count > 0)
                                 {
-                                    vv = frame.Hands[0].Fingers.Frontmost.TipPosition;
+                                    tipPosition = frame.Hands[0].Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handright(true, frame.Hands[0].Fingers.Count, vv);
+                                    handright(true, frame.Hands[0].Fingers.Count, tipPosition);
                                 }
 
-                                vv = null;
+                                tipPosition = null;
                                 if (frame.Hands[1].Fingers.Count > 0)
                                 {
-                                    vv = frame.Hands[1].Fingers.Frontmost.TipPosition;
+                                    tipPosition = frame.Hands[1].Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handleft(true, frame.Hands[1].Fingers.Count, vv);
+                                    handleft(true, frame.Hands[1].Fingers.Count, tipPosition);
                                 }
                             }
                             else
                             {
-                                Vector vv = null;
+                                Vector tipPosition = null;
                                 if (frame.Hands[0].Fingers.Count > 0)
                                 {
-                                    vv = frame.Hands[0].Fingers.Frontmost.TipPosition;
+                                    tipPosition = frame.Hands[0].Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handleft(true, frame.Hands[0].Fingers.Count, vv);
+                                    handleft(true, frame.Hands[0].Fingers.Count, tipPosition);
                                 }
-                                vv = null;
+                                tipPosition = null;
                                 if (frame.Hands[1].Fingers.Count > 0)
                                 {
-                                    vv = frame.Hands[1].Fingers.Frontmost.TipPosition;
+                                    tipPosition = frame.Hands[1].Fingers.Frontmost.TipPosition;
                                 }
                                 if (DEBUG)
                                 {
-                                    handright(true, frame.Hands[1].Fingers.Count, vv);
+                                    handright(true, frame.Hands[1].Fingers.Count, tipPosition);
                                 }
                             }
 
@@ -460,13 +460,13 @@ namespace LeapMotionTest
                                 // x and y are the pointer position computed earlier in this frame.
                                 // When that step did not run they are still 0, so the tap lands at
                                 // (-sketchAreaTopLeftX, -sketchAreaTopLeftY).
-                                int cx1 = x - sketchAreaTopLeftX;
-                                int cy1 = y - sketchAreaTopLeftY;
+                                int tapX = x - sketchAreaTopLeftX;
+                                int tapY = y - sketchAreaTopLeftY;
 
-                                LMPoint point1 = new LMPoint(cx1, cy1, frame.Timestamp, 2);
+                                LMPoint tapPoint = new LMPoint(tapX, tapY, frame.Timestamp, 2);
                                 // A tap also changes how later sketch points are tagged, and it
                                 // blocks focus events for 0.5 s after it and within 50 px of it.
-                                drawingGestures.Add(point1);
+                                drawingGestures.Add(tapPoint);
 
                                 break;
                             default:
