@@ -155,35 +155,35 @@ namespace Leap
             foreach (string line in File.ReadLines(path))
             {
                 number++;
-                string[] f = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                if (f.Length == 0)
+                string[] fields = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                if (fields.Length == 0)
                 {
                     continue;
                 }
-                switch (f[0])
+                switch (fields[0])
                 {
                     case "screen":
-                        LocatedScreens.located = new Screen(At(f, 1), At(f, 4), At(f, 7));
+                        LocatedScreens.located = new Screen(At(fields, 1), At(fields, 4), At(fields, 7));
                         break;
                     case "frame":
-                        frame = new Frame(long.Parse(f[1], CultureInfo.InvariantCulture), enabledGestures);
+                        frame = new Frame(long.Parse(fields[1], CultureInfo.InvariantCulture), enabledGestures);
                         frames.Add(frame);
                         break;
                     case "hand":
-                        hand = new Hand(At(f, 2));
+                        hand = new Hand(At(fields, 2));
                         frame.hands.Add(hand);
                         break;
                     case "finger":
-                        hand.fingers.Add(new Finger(int.Parse(f[1]), At(f, 2), At(f, 5), At(f, 8)));
+                        hand.fingers.Add(new Finger(int.Parse(fields[1]), At(fields, 2), At(fields, 5), At(fields, 8)));
                         break;
                     case "gesture":
-                        Gesture.GestureType type = (Gesture.GestureType)Enum.Parse(typeof(Gesture.GestureType), "TYPE" + f[2].ToUpperInvariant());
-                        Gesture.GestureState state = (Gesture.GestureState)Enum.Parse(typeof(Gesture.GestureState), "STATE" + f[3].ToUpperInvariant());
-                        float[] values = f.Skip(4).Select(Number).ToArray();
-                        frame.gestures.Add(new Gesture(frame, int.Parse(f[1]), type, state, values));
+                        Gesture.GestureType type = (Gesture.GestureType)Enum.Parse(typeof(Gesture.GestureType), "TYPE" + fields[2].ToUpperInvariant());
+                        Gesture.GestureState state = (Gesture.GestureState)Enum.Parse(typeof(Gesture.GestureState), "STATE" + fields[3].ToUpperInvariant());
+                        float[] values = fields.Skip(4).Select(Number).ToArray();
+                        frame.gestures.Add(new Gesture(frame, int.Parse(fields[1]), type, state, values));
                         break;
                     default:
-                        throw new FormatException(path + ":" + number + ": unknown record " + f[0]);
+                        throw new FormatException(path + ":" + number + ": unknown record " + fields[0]);
                 }
             }
         }
